@@ -1,0 +1,6 @@
+public enum EBoosterType
+{
+    SPEED,
+    TIMEWARP,
+    COOLDOWNREDUCER
+}

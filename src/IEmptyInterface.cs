@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker with no members.
+/// </summary>
+public interface IEmptyInterface
+{
+}
