@@ -24,7 +24,8 @@ public static class GameHost
         Engine.RegisterScene(SCENE.BOOT, BuildBoot);
         Engine.RegisterScene(SCENE.GAME, BuildGame);
 
-        Engine.RegisterPrefab("Prefabs/Hole", () => New<CircleCollider2D>("Hole").gameObject);
+        // A hole's scale is its radius in the power table.
+        Engine.RegisterPrefab("Prefabs/Hole", () => Circle("Hole", 1));
         Engine.RegisterPrefab("Prefabs/Prestige", () => new GameObject("Prestige"));
         foreach (Type popup in new[] { typeof(PopupLoading), typeof(PopupEarning), typeof(PopupGalaxyCleaned), typeof(PopupMembership), typeof(PopupWhite), typeof(PopupPrestige), typeof(PopupAlert) })
         {
@@ -36,12 +37,7 @@ public static class GameHost
         }
         foreach (string planet in new[] { "PlanetRock", "PlanetIce", "PlanetLava" })
         {
-            Engine.RegisterPrefab("Prefabs/Planet/" + planet, () =>
-            {
-                CircleCollider2D collider = New<CircleCollider2D>(planet);
-                collider.radius = 1.5f;
-                return collider.gameObject;
-            });
+            Engine.RegisterPrefab("Prefabs/Planet/" + planet, () => Circle(planet, 1.5f));
         }
         foreach (string worm in new[] { "WormNormal", "WormSoldier", "WormGeneral" })
         {
@@ -115,6 +111,13 @@ public static class GameHost
         }
         New<Toggle>("AutoPlayCheck", debug.transform);
         New<TMP_Text>("TestAddMoney", debug.transform);
+    }
+
+    static GameObject Circle(string name, float radius)
+    {
+        CircleCollider2D collider = New<CircleCollider2D>(name);
+        collider.radius = radius;
+        return collider.gameObject;
     }
 
     static GameObject Animation(string name, float length)
