@@ -65,6 +65,11 @@ public class GameUIController : BaseController {
         // label is right from the first frame.
         AddMoney(0);
         MainController.GameController.UpdateDiamond(0);
+
+        long offlineEarning = MainController.GameController.GetOfflineEarning();
+        if (offlineEarning > 0) {
+            MainController.PopupController.PopupEarning.Show(offlineEarning);
+        }
     }
 
 

@@ -125,6 +125,8 @@ public class MainController : BaseController
     void ScheduleNotification()
     {
         LocalNotificationController.CancelAllNotification();
+        LocalNotificationController.ScheduleDay1Notification();
+        LocalNotificationController.ScheduleDay7Notification();
     }
 
     public void LoadScene(string sceneName, params string[] args)

@@ -25,7 +25,7 @@ public class PopupLoading : BasePopup {
 
     public void Show(string loadText = "")
     {
-        Show();
+        base.Show();
         LoadingText.text = loadText;
     }
 }

@@ -38,13 +38,15 @@ public sealed class GameRun : IDisposable
 
     public string Log => m_Log.ToString();
 
+    public string LastLine(string containing) => Log.Split('\n').Last(l => l.Contains(containing)).Trim();
+
     /// <summary>Starts the app again, as a new process would, on the same PlayerPrefs file.</summary>
     public void Start()
     {
         typeof(DataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Program.Start(PrefsPath);
         for (int i = 0; i < 100 && !(Main && Main.GameUIController); i++) Engine.Frame();
-        Engine.Frame();
+        Engine.Run(2 * Engine.FrameTime);
         Assert.True(Main.GameUIController);
     }
 

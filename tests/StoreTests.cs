@@ -41,7 +41,7 @@ public class StoreTests
             run.Do("click ButtonShop(Clone) 2");
             Assert.True(GameRun.Save.IsNoAds);
             Assert.True(Dimmed(2));
-            Assert.EndsWith("Appodeal: bottom banner hidden", run.Log.Split('\n').Last(l => l.Contains("banner")).Trim());
+            Assert.EndsWith("bottom banner hidden", run.LastLine("banner"));
 
             run.Do("click ButtonShop(Clone) 3", "click ButtonStart", "wait 0.1");
             Assert.True(GameRun.Save.IsElite);

@@ -44,6 +44,8 @@ namespace Facebook.Unity
         public static AccessToken CurrentAccessToken { get; internal set; }
 
         public string UserId { get; internal set; }
+
+        internal Dictionary<string, object> m_Account;
     }
 
     public static class FB
@@ -72,7 +74,7 @@ namespace Facebook.Unity
             var result = new Result { Error = LoginError, Cancelled = LoginError == null && Account == null, RawResult = "" };
             if (LoginError == null && Account != null && Account.TryGetValue("id", out object id))
             {
-                AccessToken.CurrentAccessToken = new AccessToken { UserId = id.ToString() };
+                AccessToken.CurrentAccessToken = new AccessToken { UserId = id.ToString(), m_Account = new Dictionary<string, object>(Account) };
                 result.RawResult = "{\"user_id\":\"" + id + "\",\"permissions\":\"" + string.Join(",", permissions) + "\"}";
             }
             callback(result);
@@ -82,7 +84,7 @@ namespace Facebook.Unity
         {
             var result = new Result();
             if (!IsLoggedIn || !query.StartsWith("/me")) result.Error = "Unsupported request: " + query;
-            else result.ResultDictionary = new Dictionary<string, object>(Account);
+            else result.ResultDictionary = new Dictionary<string, object>(AccessToken.CurrentAccessToken.m_Account);
             callback(result);
         }
     }
