@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameHost
 {
-    public static readonly string[] DebugButtons =
+    static readonly string[] DebugButtons =
         (from kind in new[] { "Power", "Spawnrate", "Gravity", "Accuracy", "Offline", "Level" }
          from sign in new[] { "Add", "Remove" }
          from step in new[] { "1", "10" }

@@ -24,10 +24,9 @@ public sealed class GameRun : IDisposable
         {
             var data = new SavegameData();
             save(data);
-            File.WriteAllText(PrefsPath, System.Text.Json.JsonSerializer.Serialize(new System.Collections.Generic.Dictionary<string, string>
-            {
-                [CONST.PLAYER_PREF_SAVE_GAME_DATA] = Newtonsoft.Json.JsonConvert.SerializeObject(data)
-            }));
+            PlayerPrefs.FilePath = PrefsPath;
+            PlayerPrefs.SetString(CONST.PLAYER_PREF_SAVE_GAME_DATA, Newtonsoft.Json.JsonConvert.SerializeObject(data));
+            PlayerPrefs.Save();
         }
         Start();
     }

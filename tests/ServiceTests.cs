@@ -111,6 +111,8 @@ public class ServiceTests
         admob.HideBanner();
         var banner = run.Log.Split('\n').Where(l => l.StartsWith("AdMob: Bottom banner")).Select(l => l.Trim().Split(' ').Last());
         Assert.Equal(new[] { "loaded", "shown", "hidden", "shown", "hidden" }, banner);
+        GameRun.Main.AdController.AppodealController.ShowBannerTop();
+        Assert.Equal("Appodeal: top banner shown", run.LastLine("banner"));
     }
 
     [Fact]
@@ -193,5 +195,12 @@ public class ServiceTests
         GameRun.Main.PopupController.PopupLoading.Show("Loading...");
         Assert.Contains("PopupLoading(Clone)/LoadingText: Loading...", run.Screen());
         Assert.Equal(3, GameRun.Main.GetLevelMultiplier());
+
+        run.Do("wait 2");
+        Assert.Null(GameObject.Find("RestoreEffect(Clone)"));
+        new GameObject().AddComponent<ExplodeScript>().playParticle(Resources.Load<GameObject>("Animations/RestoreEffect").GetComponent<ParticleSystem>());
+        Assert.NotNull(GameObject.Find("RestoreEffect(Clone)"));
+        run.Do("wait 1.1");
+        Assert.Null(GameObject.Find("RestoreEffect(Clone)"));
     }
 }
