@@ -66,9 +66,7 @@ public static class GameHost
             typeof(PopupController), typeof(SceneTransitionController), typeof(LocalNotificationController), typeof(IncrementalManager),
             typeof(MapManager), typeof(HoleManager), typeof(PurchaseController) })
         {
-            var g = new GameObject(controller.Name);
-            g.transform.SetParent(main.transform, false);
-            g.AddComponent(controller);
+            Child(controller.Name, main.transform).AddComponent(controller);
         }
         main.GetComponentInChildren<SceneTransitionController>(true).gameObject.AddComponent<Image>();
         New<BootController>();
@@ -154,9 +152,9 @@ public static class GameHost
                 continue;
             }
             GameObject child = Child(field.Name, component.transform);
-            if (type == typeof(GameObject) || type == typeof(Button))
+            if (labels && (type == typeof(GameObject) || type == typeof(Button)))
             {
-                if (labels) child.AddComponent<Text>().text = type == typeof(Button) ? "[" + field.Name + "]" : "(" + field.Name + ")";
+                child.AddComponent<Text>().text = type == typeof(Button) ? "[" + field.Name + "]" : "(" + field.Name + ")";
             }
             if (type == typeof(GameObject))
             {
