@@ -135,6 +135,11 @@ public class AdController : BaseController
                 MainController.AnalyticController.LogEvent("show_reward_ads_skip");
             });
         }
+        else
+        {
+            // With no video loaded the caller hears the skip, as no reward comes.
+            InvokeAction(skipCallback);
+        }
     }
     
     public T CreateAdNetworkController<T>() where T : Component

@@ -71,6 +71,12 @@ public class ButtonBooster : BaseController
             {
                 MainController.PopupController.PopupWhite.Show(Booster);
             }
+            else
+            {
+                // Refused while one runs: the gems taken above go back.
+                MainController.GameController.AddDiamond(Booster.Price);
+                return;
+            }
         }
         // For TIMEWARP, TimeEffect counts hours, as the SetInfo label shows. SPEED and
         // COOLDOWNREDUCER count seconds.

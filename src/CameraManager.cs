@@ -33,6 +33,6 @@ public class CameraManager : BaseController
     public void ResetCamera()
     {
         transform.localPosition = OriginPosition;
-        transform.rotation = OriginRotation;
+        transform.localRotation = OriginRotation;
     }
 }

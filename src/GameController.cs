@@ -40,9 +40,7 @@ public class GameController : BaseController
     public float CooldownReducer = 1f;
     public int ElapsedTime {
         get {
-            // TimeSpan.Seconds is only the seconds component (0-59), not the total; 75 seconds
-            // elapsed reads as 15. Use TotalSeconds if a running total is wanted.
-            return (DateTime.Now - StartTime).Seconds;
+            return (int)(DateTime.Now - StartTime).TotalSeconds;
         }
     }
     public int LastFocus = 0;

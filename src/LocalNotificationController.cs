@@ -55,9 +55,9 @@ public class LocalNotificationController : BaseController
     {
         var title = titleListD1[UnityEngine.Random.Range(0, titleListD1.Count)];
         var content = contentListD1[UnityEngine.Random.Range(0, contentListD1.Count)];
-        // Today at 23:00 plus 0 to 58 minutes, because the upper bound of the int Random.Range is
+        // Tomorrow at 23:00 plus 0 to 58 minutes, because the upper bound of the int Random.Range is
         // exclusive.
-        DateTime notificationDateTime = DateTime.Today.AddHours(23).AddMinutes(UnityEngine.Random.Range(0,59));
+        DateTime notificationDateTime = DateTime.Today.AddDays(1).AddHours(23).AddMinutes(UnityEngine.Random.Range(0,59));
 
         ScheduleLocalNotification(title, content, notificationDateTime);
 

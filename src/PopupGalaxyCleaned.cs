@@ -35,9 +35,9 @@ public class PopupGalaxyCleaned : BasePopup {
                 MainController.GameController.UpdateMoney(Money);
             }
             MainController.AnalyticController.LogEvent("GalaxyClean", "Collect", "x1");
-            // The coroutine is started on this popup before Hide deactivates it, which stops any
+            // The coroutine runs on the HoleManager, as Hide deactivates this popup, which stops any
             // coroutine this object runs.
-            StartCoroutine(MainController.HoleManager.LoadNewLevel());
+            MainController.HoleManager.StartCoroutine(MainController.HoleManager.LoadNewLevel());
             Hide();
         });
 
@@ -57,7 +57,7 @@ public class PopupGalaxyCleaned : BasePopup {
                     MainController.GameController.UpdateMoney(Money * 2);
                 }
                 MainController.AnalyticController.LogEvent("GalaxyClean", "Collect", "x2");
-                StartCoroutine(MainController.HoleManager.LoadNewLevel());
+                MainController.HoleManager.StartCoroutine(MainController.HoleManager.LoadNewLevel());
                 Hide();
             });
         });

@@ -159,6 +159,12 @@ public class PlayTests
         Assert.Equal(13, GameRun.Save.CurrentLevel);
         Assert.Null(GameObject.Find("PopupGalaxyCleaned(Clone)"));
         Assert.Equal(2400, GameRun.Save.Money);
+
+        // Collecting after the debug panel brought the boss near still loads the next level.
+        run.Do("toggle AutoPlayCheck", "click AddLevel1", "click AddLevel1", "click AddLevel1");
+        WinLevel(run);
+        run.Do("click RemoveLevel1", "click ButtonCollect", "wait 2");
+        Assert.Contains("ProgressLevel/LevelText: LEVEL 16", run.Screen());
     }
 
     [Fact]

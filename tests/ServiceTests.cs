@@ -72,7 +72,7 @@ public class ServiceTests
         run.Do("type TestAddMoney 777", "pause");
         Assert.Contains("\\u0022Money\\u0022:" + GameRun.Save.Money, File.ReadAllText(run.PrefsPath));
         Assert.Equal(2, NotificationManager.Scheduled.Count);
-        Assert.Equal(DateTime.Today.AddHours(23), (DateTime.Now + NotificationManager.Scheduled[0].delay).Date.AddHours(23), TimeSpan.FromSeconds(1));
+        Assert.Equal(DateTime.Today.AddDays(1).AddHours(23), (DateTime.Now + NotificationManager.Scheduled[0].delay).Date.AddHours(23), TimeSpan.FromSeconds(1));
         Assert.InRange((DateTime.Now + NotificationManager.Scheduled[1].delay - DateTime.Today).TotalDays, 5, 8);
         run.Do("pause");
         Assert.Equal(2, NotificationManager.Scheduled.Count);

@@ -131,6 +131,7 @@ public class ShopTests
         run.Do("click ButtonBooster(Clone) 2");
         Assert.Contains("PopupAlert(Clone)/ContentText: You are in Cooldown Reducer already 00h:", run.Screen());
         Assert.Equal(2, GameRun.Main.GameController.CooldownReducer);
+        Assert.Equal(70, GameRun.Save.Diamond);
 
         Engine.Send("OnApplicationQuit");
         run.Start();
