@@ -98,12 +98,12 @@ public class AdController : BaseController
         if (AppodealController.IsFullAdsLoaded())
         {
             AppodealController.ShowFullAds(successCallback);
-            MainController.AnalyticController.LogEvent("show_full_ads", "network", "appodeal");
+            MainController.AnalyticController.LogEvent(ANALYTIC_EVENT.SHOW_FULL_ADS, "network", "appodeal");
         }
         else if (AdmobController.IsFullAdsLoaded())
         {
             AdmobController.ShowFullAds(successCallback);
-            MainController.AnalyticController.LogEvent("show_full_ads", "network", "admob");
+            MainController.AnalyticController.LogEvent(ANALYTIC_EVENT.SHOW_FULL_ADS, "network", "admob");
         }
         else
         {
@@ -128,11 +128,11 @@ public class AdController : BaseController
             AppodealController.ShowRewardAds(() =>
             {
                 InvokeAction(closeCallback);
-                MainController.AnalyticController.LogEvent("show_reward_ads");
+                MainController.AnalyticController.LogEvent(ANALYTIC_EVENT.SHOW_REWARD_ADS);
             }, () =>
             {
                 InvokeAction(skipCallback);
-                MainController.AnalyticController.LogEvent("show_reward_ads_skip");
+                MainController.AnalyticController.LogEvent(ANALYTIC_EVENT.SHOW_REWARD_ADS_SKIP);
             });
         }
         else

@@ -81,7 +81,7 @@ public class GameController : BaseController
         GameSpeedBoost = 1f;
         GameStart();
 
-        List<string> bgBosses = new List<string>() { "Audio/Background8" };
+        List<string> bgBosses = new List<string>() { DATA_RESOURCES.AUDIO.BACKGROUND_8 };
         MainController.AudioController.PlayLoop(bgBosses[0]);
         TestButton();
     }
@@ -350,7 +350,7 @@ public class GameController : BaseController
     }
 
     private void CreateWormEnemy() {
-        string[] list = { "Prefabs/Worm/WormNormal", "Prefabs/Worm/WormSoldier", "Prefabs/Worm/WormGeneral" };
+        string[] list = { DATA_RESOURCES.PREFAB.WORM_NORMAL, DATA_RESOURCES.PREFAB.WORM_SOLDIER, DATA_RESOURCES.PREFAB.WORM_GENERAL };
         int type = 2;
         // Every fourth level spawns the General worm. Other levels pick Normal or Soldier, because
         // the int overload's upper bound of 2 is exclusive.
@@ -406,15 +406,13 @@ public class GameController : BaseController
         // Each prestige rocket is turned 30 degrees further, so 12 unlocks fill the full circle
         // and a 13th overlaps the first.
         for (int i = 0;i< DataManager.Instance.SavegameData.PrestigeUnlock; i++) {
-            GameObject PrestigeRocket = InstantiatePrefab("Prefabs/Prestige");
+            GameObject PrestigeRocket = InstantiatePrefab(DATA_RESOURCES.PREFAB.PRESTIGE);
             PrestigeRocket.transform.SetParent(RocketParentObject.transform);
             PrestigeRocket.transform.rotation = Quaternion.AngleAxis(i * 30, Vector3.forward);
         }
     }
 
     private void LaunchProjectile() {
-        const string rocket = "Prefabs/Rocket/RocketNormal";
-
         // After three aimed shots in a row (LastFocus 0, 1, 2) spawns become random until the next
         // tap resets LastFocus.
         var random = LastFocus >= 3;
@@ -432,7 +430,7 @@ public class GameController : BaseController
             rotation = Quaternion.Euler(newRotation);
         }
 
-        GenerateBomb(Resources.Load(rocket) as GameObject, position, rotation, random);
+        GenerateBomb(Resources.Load(DATA_RESOURCES.PREFAB.ROCKET_NORMAL) as GameObject, position, rotation, random);
 
         // The threshold gets a random ±0.5 s each check. SoundEffectFlyDelay is only reset here
         // and is not advanced in this class.

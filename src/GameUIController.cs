@@ -57,7 +57,7 @@ public class GameUIController : BaseController {
 
     public override void Start() {
         ButtonSetting.onClick.AddListener(() => {
-            MainController.AudioController.PlayOneShot("Audio/Click", 1);
+            MainController.AudioController.PlayOneShot(DATA_RESOURCES.AUDIO.CLICK, 1);
             PopupSetting.SetActive(!PopupSetting.activeSelf);
         });
 
@@ -106,7 +106,7 @@ public class GameUIController : BaseController {
         Vector2 localFingerPos = rectTransform.InverseTransformPoint(fingerPos);
         if (!rect.Contains(localFingerPos)) return false;
 
-        GameObject target = BaseController.InstantiatePrefab("Prefabs/Effect/TargetEff");
+        GameObject target = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.TARGET_EFFECT);
         target.transform.SetParent(ViewGamePlay.transform);
         target.transform.position = fingerPos;
         target.transform.localScale = new Vector3(0.4f, 0.4f);
@@ -128,7 +128,7 @@ public class GameUIController : BaseController {
         // Weapon buttons are added in ascending key order, which sets their order under
         // WeaponMenu.
         foreach (KeyValuePair<int, WeaponEntity> kvp in DataManager.Instance.WeaponDictionary.OrderBy(key => key.Key)) {
-            ButtonWeapon _icon = BaseController.InstantiatePrefab("Prefabs/UI/ButtonWeapon").GetComponent<ButtonWeapon>();
+            ButtonWeapon _icon = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.BUTTON_WEAPON).GetComponent<ButtonWeapon>();
             _icon.gameObject.transform.SetParent(WeaponMenu.transform);
             _icon.transform.localScale = Vector3.one;
             _icon.SetInfo(kvp.Value);
@@ -145,7 +145,7 @@ public class GameUIController : BaseController {
         }
 
         foreach (KeyValuePair<int, BoosterEntity> kvp in DataManager.Instance.BoosterDictionary.OrderBy(key => key.Key)) {
-            ButtonBooster _icon = BaseController.InstantiatePrefab("Prefabs/UI/ButtonBooster").GetComponent<ButtonBooster>();
+            ButtonBooster _icon = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.BUTTON_BOOSTER).GetComponent<ButtonBooster>();
             _icon.gameObject.transform.SetParent(GroupBooster.transform);
             _icon.transform.localScale = Vector3.one;
             _icon.SetInfo(kvp.Value);
@@ -160,7 +160,7 @@ public class GameUIController : BaseController {
         }
 
         foreach (KeyValuePair<int, MissileShopEntity> kvp in DataManager.Instance.MissileShopDictionary.OrderBy(key => key.Key)) {
-            ButtonMissile _icon = BaseController.InstantiatePrefab("Prefabs/UI/ButtonMissile").GetComponent<ButtonMissile>();
+            ButtonMissile _icon = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.BUTTON_MISSILE_SHOP).GetComponent<ButtonMissile>();
             _icon.gameObject.transform.SetParent(GroupMissile.transform);
             _icon.transform.localScale = Vector3.one;
             _icon.SetInfo(kvp.Value);
@@ -175,7 +175,7 @@ public class GameUIController : BaseController {
         }
 
         foreach (KeyValuePair<int, ShopEntity> kvp in DataManager.Instance.ShopDictionary.OrderBy(key => key.Key)) {
-            ButtonShop _shop = BaseController.InstantiatePrefab("Prefabs/UI/ButtonShop").GetComponent<ButtonShop>();
+            ButtonShop _shop = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.BUTTON_SHOP_ITEM).GetComponent<ButtonShop>();
             _shop.gameObject.transform.SetParent(GroupShop.transform);
             _shop.transform.localScale = Vector3.one;
             _shop.SetInfo(kvp.Value);

@@ -85,7 +85,7 @@ public class HoleManager : BaseController {
         hole.m_Radius = _Radius;
         hole.m_SqrRadius = _Radius * _Radius;
 
-        GameObject newHole = BaseController.InstantiatePrefab("Prefabs/Hole");
+        GameObject newHole = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.HOLE);
 
         _HoleName++;
         newHole.name = "Hole_" + _HoleName;
@@ -123,7 +123,7 @@ public class HoleManager : BaseController {
         if(hole != null) {
             m_Holes.Remove(hole);
 
-            GameObject effect = BaseController.InstantiatePrefab("Animations/RestoreEffect");
+            GameObject effect = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.REGEN_EFFECT);
             effect.transform.localPosition = hole.m_Pos;
             effect.transform.localScale = hole.m_Object.transform.localScale/5;
             effect.transform.SetParent(MainController.GameController.PlanetParentObject.transform);
@@ -220,7 +220,7 @@ public class HoleManager : BaseController {
     }
 
     void LoadPlanetExplodeEff() {
-        Animator _Effect = BaseController.InstantiatePrefab("Prefabs/Component/ExplosiveAnimation").GetComponent<Animator>();
+        Animator _Effect = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.PLANET_EXPLODE).GetComponent<Animator>();
         // The clip length is read right after spawning, from the animator's default state on layer
         // 0.
         EffPlanetExplodeTime = _Effect.GetCurrentAnimatorStateInfo(0).length;
@@ -228,7 +228,7 @@ public class HoleManager : BaseController {
     }
 
     void LoadBossFightEff() {
-        Animator _Effect = BaseController.InstantiatePrefab("Animations/BossFight/BossFightEffect1").GetComponent<Animator>();
+        Animator _Effect = BaseController.InstantiatePrefab(DATA_RESOURCES.PREFAB.BOSS_FIGHT_EFFECT).GetComponent<Animator>();
         EffBossFightTime = _Effect.GetCurrentAnimatorStateInfo(0).length;
         Destroy(_Effect.gameObject, EffBossFightTime);
     }

@@ -47,10 +47,10 @@ public class MainController : BaseController
     public override void Awake()
     {
         base.Awake();
-        CONST.SCREEN_WIDTH = 720;
+        CONST.SCREEN_WIDTH = CONST.CANVAS_WIDTH;
         // Height is scaled to keep the screen aspect at a fixed width of 720; e.g. 1080x1920 gives
         // 720x1280. Integer division truncates.
-        CONST.SCREEN_HEIGHT = 720 * Screen.height / Screen.width;
+        CONST.SCREEN_HEIGHT = CONST.CANVAS_WIDTH * Screen.height / Screen.width;
         print(CONST.SCREEN_WIDTH + "x" + CONST.SCREEN_HEIGHT);
 
         AudioController = GetComponentInChildren<AudioController>(true);
@@ -64,7 +64,7 @@ public class MainController : BaseController
         MapManager = GetComponentInChildren<MapManager>(true);
         HoleManager = GetComponentInChildren<HoleManager>(true);
         PurchaseController = GetComponentInChildren<PurchaseController>(true);
-        AudioController.PlayLoop("Audio/background");
+        AudioController.PlayLoop(DATA_RESOURCES.AUDIO.MUSIC_BACKGROUND);
     }
 
     public override void Start()

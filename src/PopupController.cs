@@ -25,7 +25,7 @@ public class PopupController : BaseController
             // Unity's bool conversion also treats a destroyed popup as missing, so it is made
             // again.
             if (_popupLoading) return _popupLoading;
-            else return _popupLoading = (PopupLoading)createDialog("Prefabs/Popup/PopupLoading");
+            else return _popupLoading = (PopupLoading)createDialog(DATA_RESOURCES.PREFAB.POPUP_LOADING);
         }
     }
 
@@ -34,7 +34,7 @@ public class PopupController : BaseController
         get
         {
             if (_popupEarning) return _popupEarning;
-            else return _popupEarning = (PopupEarning)createDialog("Prefabs/Popup/PopupEarning");
+            else return _popupEarning = (PopupEarning)createDialog(DATA_RESOURCES.PREFAB.POPUP_EARNING);
         }
     }
 
@@ -43,7 +43,7 @@ public class PopupController : BaseController
         get
         {
             if (_popupGalaxyCleaned) return _popupGalaxyCleaned;
-            else return _popupGalaxyCleaned = (PopupGalaxyCleaned)createDialog("Prefabs/Popup/PopupGalaxyCleaned");
+            else return _popupGalaxyCleaned = (PopupGalaxyCleaned)createDialog(DATA_RESOURCES.PREFAB.POPUP_GALAXY_CLEANED);
         }
     }
 
@@ -52,7 +52,7 @@ public class PopupController : BaseController
         get
         {
             if (_popupMembership) return _popupMembership;
-            else return _popupMembership = (PopupMembership)createDialog("Prefabs/Popup/PopupMembership");
+            else return _popupMembership = (PopupMembership)createDialog(DATA_RESOURCES.PREFAB.POPUP_MEMBERSHIP);
         }
     }
 
@@ -61,7 +61,7 @@ public class PopupController : BaseController
         get
         {
             if (_popupWhite) return _popupWhite;
-            else return _popupWhite = (PopupWhite)createDialog("Prefabs/Popup/PopupWhite");
+            else return _popupWhite = (PopupWhite)createDialog(DATA_RESOURCES.PREFAB.POPUP_WHITE);
         }
     }
 
@@ -70,7 +70,7 @@ public class PopupController : BaseController
         get
         {
             if (_popupPrestige) return _popupPrestige;
-            else return _popupPrestige = (PopupPrestige)createDialog("Prefabs/Popup/PopupPrestige");
+            else return _popupPrestige = (PopupPrestige)createDialog(DATA_RESOURCES.PREFAB.POPUP_PRESTIGE);
         }
     }
 
@@ -79,7 +79,7 @@ public class PopupController : BaseController
         get
         {
             if (_popupAlert) return _popupAlert;
-            else return _popupAlert = (PopupAlert)createDialog("Prefabs/Popup/PopupAlert");
+            else return _popupAlert = (PopupAlert)createDialog(DATA_RESOURCES.PREFAB.POPUP_ALERT);
         }
     }
 

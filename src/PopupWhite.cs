@@ -32,7 +32,7 @@ public class PopupWhite : BasePopup {
         String title = String.Empty;
         String desc = String.Empty;
         // Clock image is the default and the texts stay empty for booster types not handled below.
-        String iconPath = "Images/UI/Time2";
+        String iconPath = DATA_RESOURCES.IMAGE.ICON_COOLDOWN;
 
         if (Booster.Type == EBoosterType.SPEED)
         {
@@ -46,7 +46,7 @@ public class PopupWhite : BasePopup {
             // Time warp pays offline income for TimeEffect, read here as hours.
             var reward = MainController.IncrementalManager.GetOfflineReward(Booster.TimeEffect, 0);
             desc = "You have received $" + reward + " by " + Booster.TimeEffect + " hours instanly!";
-            iconPath = "Images/UI/money";
+            iconPath = DATA_RESOURCES.IMAGE.ICON_TIMEWARP;
         }
 
         if (Booster.Type == EBoosterType.COOLDOWNREDUCER)
@@ -59,7 +59,7 @@ public class PopupWhite : BasePopup {
                 minToHour = Booster.TimeEffect / 3600 + " hours";
             }
             desc = "Cooldown are now reduced X" + Booster.Multiply + " for " + minToHour;
-            iconPath = "Images/Popup/clock";
+            iconPath = DATA_RESOURCES.IMAGE.ICON_CLOCK;
         }
 
         Show(title, desc, iconPath);
