@@ -81,8 +81,7 @@ public class GameController : BaseController
         GameSpeedBoost = 1f;
         GameStart();
 
-        List<string> bgBosses = new List<string>() { DATA_RESOURCES.AUDIO.BACKGROUND_8 };
-        MainController.AudioController.PlayLoop(bgBosses[0]);
+        MainController.AudioController.PlayLoop(DATA_RESOURCES.AUDIO.BACKGROUND_8);
         TestButton();
     }
 
@@ -325,7 +324,7 @@ public class GameController : BaseController
         CreateWormEnemy();
         // The enumerator is kept so that ResetGame and ClearGame can stop this exact coroutine.
         _Spawn = Spawn();
-        base.StartCoroutine(_Spawn);
+        StartCoroutine(_Spawn);
         IsLevelEnd = false;
 
         IsPlaySoundExplodeNormal = false;
@@ -390,7 +389,6 @@ public class GameController : BaseController
         // buttons clamp it to the range 1 to PlanetLevelDictionary.Count.
         PlanetLevelEntity.Param LevelInfo = DataManager.Instance.PlanetLevelDictionary[LevelParam];
         PlanetInfoEntity PlanetInfo = DataManager.Instance.PlanetInfoDictionary[LevelInfo.PlanetType];
-        PlanetLevelEntity.Param param = DataManager.Instance.CurrentPlanetParam;
 
 
 
@@ -574,7 +572,7 @@ public class GameController : BaseController
         if (money > DataManager.Instance.SavegameData.Money)
             return false;
 
-        DataManager.Instance.SavegameData.Money -= (money);
+        DataManager.Instance.SavegameData.Money -= money;
         MainController.GameUIController.MoneyText.text = "$" + DataManager.Instance.SavegameData.Money.ToString();
         return true;
     }
@@ -591,7 +589,7 @@ public class GameController : BaseController
         var offlineHour = Mathf.Clamp(Mathf.FloorToInt((float)timeOffline.TotalHours), 0, 24);
         // Minutes is the minute component of the span, not total minutes, so 2h 15m gives
         // offlineHour 2 and offlineMinutes 15. The hour clamp to 24 does not limit this value.
-        var offlineMinutes = Mathf.FloorToInt((float)timeOffline.Minutes);
+        var offlineMinutes = Mathf.FloorToInt(timeOffline.Minutes);
 
         return MainController.IncrementalManager.GetOfflineReward(offlineHour, offlineMinutes);
     }
@@ -631,9 +629,7 @@ public class GameController : BaseController
 
     public long AddDiamond(long value)
     {
-        long diamond = UpdateDiamond(value);
-
-        return diamond;
+        return UpdateDiamond(value);
     }
 
     public bool BuyDiamond(long value)

@@ -75,7 +75,7 @@ public class MainController : BaseController
         DataManager.Instance.Init();
         PurchaseController.InitializePurchasing();
         // Stops the screen dimming while the game runs.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         StartCoroutine(Savegame());
     }
 
@@ -155,7 +155,6 @@ public class MainController : BaseController
     public int GetLevelMultiplier()
     {
         // The curve value is rounded up, so e.g. 1.2 becomes 2.
-        int i = (int) Mathf.Ceil(m_LevelCurveMultiplier.Evaluate(GetTotalLevel()));
-        return i;
+        return (int) Mathf.Ceil(m_LevelCurveMultiplier.Evaluate(GetTotalLevel()));
     }
 }
