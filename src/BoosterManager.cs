@@ -65,7 +65,7 @@ public class BoosterManager : BaseController
     /// Returns false and changes nothing while a reducer is active; otherwise saves start, duration
     /// and factor so Start can resume it.
     /// </summary>
-    public bool CooldownReducer(float mutiply, float timeEff)
+    public bool CooldownReducer(float multiply, float timeEff)
     {
         if (MainController.GameController.CooldownReducer > 1)
         {
@@ -76,18 +76,18 @@ public class BoosterManager : BaseController
             MainController.PopupController.PopupAlert.Show("You are in Cooldown Reducer already\n" + message + " remain!");
             return false;
         }
-        MainController.GameController.CooldownReducer *= mutiply;
+        MainController.GameController.CooldownReducer *= multiply;
 
-        StartCoroutine(ExpireCooldownREducer(mutiply, timeEff));
+        StartCoroutine(ExpireCooldownReducer(multiply, timeEff));
 
         DataManager.Instance.SavegameData.CooldownReducerTimeEffect = timeEff;
         DataManager.Instance.SavegameData.CooldownReducerStart = DateTime.Now;
-        DataManager.Instance.SavegameData.CooldownReducerMutiply = mutiply;
+        DataManager.Instance.SavegameData.CooldownReducerMutiply = multiply;
         return true;
     }
 
 
-    IEnumerator ExpireCooldownREducer(float multiply, float timeEff)
+    IEnumerator ExpireCooldownReducer(float multiply, float timeEff)
     {
         // Waits in scaled game time, while the saved start uses the wall clock.
         yield return new WaitForSeconds(timeEff);

@@ -37,9 +37,9 @@ public class ButtonOnOff : BaseController
     /// <summary>
     /// SetOn also calls HandleButton, so subclasses write the value back even during setup.
     /// </summary>
-    public virtual void SetOn(bool flag = true)
+    public virtual void SetOn(bool isOn = true)
     {
-        m_Enable.gameObject.SetActive(flag);
+        m_Enable.gameObject.SetActive(isOn);
         m_Disable.gameObject.SetActive(!m_Enable.gameObject.activeSelf);
         IsEnable = m_Enable.gameObject.activeSelf;
         HandleButton();

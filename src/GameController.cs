@@ -357,11 +357,11 @@ public class GameController : BaseController
             type = UnityEngine.Random.RandomRange(0, 2);
         }
 
-        GameObject GameObjectPlanet = InstantiatePrefab(list[type]);
-        Worm = GameObjectPlanet.GetComponent<WormSprite>();
-        GameObjectPlanet.transform.SetParent(WormParentObject.transform);
-        GameObjectPlanet.transform.localPosition = Vector3.zero;
-        GameObjectPlanet.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        GameObject GameObjectWorm = InstantiatePrefab(list[type]);
+        Worm = GameObjectWorm.GetComponent<WormSprite>();
+        GameObjectWorm.transform.SetParent(WormParentObject.transform);
+        GameObjectWorm.transform.localPosition = Vector3.zero;
+        GameObjectWorm.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 
 
     }

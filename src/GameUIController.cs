@@ -223,23 +223,23 @@ public class GameUIController : BaseController {
             return false;
         }
 
-        bool flag = false;
-        long clean_reward = MainController.GameController.GetGalaxyCleanReward();
+        bool weaponUnlocked = false;
+        long cleanReward = MainController.GameController.GetGalaxyCleanReward();
         foreach (KeyValuePair<int, WeaponEntity> kvp in DataManager.Instance.WeaponDictionary.OrderBy(key => key.Key)) {
             // GalaxyClearLevel guards against showing the unlock popup twice for the same level.
             // Only the first weapon by key that unlocks at level+1 is announced.
             if (kvp.Value.LevelUnlock == (currentLevel + 1) && DataManager.Instance.SavegameData.GalaxyClearLevel != currentLevel) {
                 DicButtonWeapons[kvp.Key].UnlockAndReady();
-                MainController.PopupController.PopupGalaxyCleaned.Show(kvp.Value.Name, kvp.Value.SpriteIconWhite, clean_reward);
+                MainController.PopupController.PopupGalaxyCleaned.Show(kvp.Value.Name, kvp.Value.SpriteIconWhite, cleanReward);
                 DataManager.Instance.SavegameData.GalaxyClearLevel = currentLevel;
                 DataManager.Instance.SavegameData.LastWeaponUnlockID = kvp.Value.ID;
-                flag = true;
+                weaponUnlocked = true;
                 return true;
             }
         }
         // No weapon unlocks at this galaxy end, so the plain reward popup is shown.
-        if(!flag) {
-            MainController.PopupController.PopupGalaxyCleaned.Show(clean_reward);
+        if(!weaponUnlocked) {
+            MainController.PopupController.PopupGalaxyCleaned.Show(cleanReward);
             return true;
         }
 
